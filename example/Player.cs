@@ -1,5 +1,4 @@
-// The start: plays the Unity player's part. Scenes are not written, so it builds what they hold, then runs a frame
-// for each typed line: click X Y, escape, wait SECONDS, or an empty line for a short frame.
+// The start: plays the Unity player's part. It builds what the scenes hold, then runs a frame for each typed line.
 using System;
 using System.Reflection;
 using UnityEngine;

@@ -7,11 +7,11 @@ public class AddShower : MonoBehaviour
 
 	void Start ()
 	{
+		StartCoroutine (ShowAdMob ());
 	}
 
 	void Update ()
 	{
-		StartCoroutine (ShowAdMob ());
 	}
 
 	/// <summary>

@@ -18,6 +18,8 @@ public class MainMenu : MonoBehaviour
 	private string active_menu;
 	private int selectedCar;
 	private bool debug;
+	// OnGUI runs more than once a frame; Escape acts in the first.
+	private int escapeFrame;
 	public float spinSpeed;
 
 
@@ -83,11 +85,11 @@ public class MainMenu : MonoBehaviour
 			if (GUI.Button (new Rect (0.35f * Screen.width, 0.8f * Screen.height, 0.3f * Screen.width, 0.15f * Screen.height), string.Empty, play)) {
 				active_menu = "Select_Car";
 			}   
-			if (Input.GetKeyDown (KeyCode.Escape))
+			if (Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount))
 				Application.Quit ();
 			break;
 		case "Select_Car":
-			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || Input.GetKeyDown (KeyCode.Escape)) {
+			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount)) {
 				active_menu = "Menu";
 			}
 			if (GUI.Button (new Rect (0.05f * Screen.width, 0.425f * Screen.height, 0.15f * Screen.width, 0.15f * Screen.width), string.Empty, prev)) {
@@ -121,7 +123,7 @@ public class MainMenu : MonoBehaviour
 			}
 			break;
 		case "Select_Level":
-			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || Input.GetKeyDown (KeyCode.Escape)) {
+			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount)) {
 				cars [selectedCar].SetActive (true);
 				active_menu = "Select_Car";
 			}

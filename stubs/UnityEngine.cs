@@ -169,7 +169,8 @@ namespace UnityEngine
 			return GameObject.scene.Where (o => o.activeSelf).SelectMany (o => o.components).ToList ();
 		}
 
-		// The player loop for one frame: Start and Update, then the coroutines whose wait is over, then OnGUI.
+		// The player loop for one frame: Start and Update, then the coroutines whose wait is over, then OnGUI twice,
+		// as the engine calls it more than once a frame; only the first pass takes the click.
 		internal static void Frame ()
 		{
 			foreach (MonoBehaviour behaviour in Active ()) {
@@ -185,8 +186,9 @@ namespace UnityEngine
 						behaviour.coroutines.Remove (c);
 						behaviour.StartCoroutine (c.routine);
 					}
-			foreach (MonoBehaviour behaviour in Active ())
-				behaviour.Call ("OnGUI");
+			for (int pass = 0; pass < 2; pass++, Input.click = null)
+				foreach (MonoBehaviour behaviour in Active ())
+					behaviour.Call ("OnGUI");
 		}
 	}
 

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The stand-in keeps its state in statics, so the tests stay in one class and each sets the PlayerPrefs it relies on.
+// The stand-in keeps its state in statics, so the tests stay in one class.
 public class GameTests
 {
 	// The typed lines that wait out the splash and load new_Menu.
@@ -79,7 +79,7 @@ public class GameTests
 		Assert.Contains ("button buttonStyle", frame);
 		Assert.DoesNotContain ("car1", frame);
 		Assert.Contains ("button play", Last (Menu + "click 400 500\nclick 100 50\n\n"));
-		Assert.Contains ("button play", Last (Menu + "click 400 500\nescape\n\n"));
+		Assert.StartsWith ("button play", Last (Menu + "click 400 500\nescape\n\n"));
 	}
 
 	[Fact]
@@ -97,6 +97,7 @@ public class GameTests
 		Assert.EndsWith ("scene TruckLevel_1 is not part of this project\n", Run (Menu + "click 400 500\nclick 400 500\nclick 100 170\n"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("currentLevel", -1));
 		Assert.Contains ("car0 0", Last (Menu + "click 400 500\nclick 400 500\nclick 100 50\n"));
+		Assert.Contains ("selectCar", Last (Menu + "click 400 500\nclick 400 500\nescape\n\n"));
 	}
 
 	[Fact]
@@ -107,6 +108,7 @@ public class GameTests
 		GameObject.scene.Clear ();
 		new GameObject ("AddShower").AddComponent<AddShower> ();
 		Application.Frame (0.02f);
-		Assert.Contains ("interstitial", output.ToString ());
+		Application.Frame (0.02f);
+		Assert.Equal (2, output.ToString ().Split ("interstitial").Length);
 	}
 }
