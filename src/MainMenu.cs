@@ -18,7 +18,6 @@ public class MainMenu : MonoBehaviour
 	private string active_menu;
 	private int selectedCar;
 	private bool debug;
-	// OnGUI runs more than once a frame; Escape acts in the first.
 	private int escapeFrame;
 	public float spinSpeed;
 
@@ -78,6 +77,12 @@ public class MainMenu : MonoBehaviour
 		platform.transform.Rotate (Vector3.up * Time.deltaTime * spinSpeed);
 	}
 	
+	// OnGUI runs more than once a frame, and the key stays down all frame: Escape counts in the first.
+	private bool EscapePressed ()
+	{
+		return Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount);
+	}
+	
 	void OnGUI ()
 	{
 		switch (active_menu) {
@@ -85,11 +90,11 @@ public class MainMenu : MonoBehaviour
 			if (GUI.Button (new Rect (0.35f * Screen.width, 0.8f * Screen.height, 0.3f * Screen.width, 0.15f * Screen.height), string.Empty, play)) {
 				active_menu = "Select_Car";
 			}   
-			if (Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount))
+			if (EscapePressed ())
 				Application.Quit ();
 			break;
 		case "Select_Car":
-			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount)) {
+			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || EscapePressed ()) {
 				active_menu = "Menu";
 			}
 			if (GUI.Button (new Rect (0.05f * Screen.width, 0.425f * Screen.height, 0.15f * Screen.width, 0.15f * Screen.width), string.Empty, prev)) {
@@ -123,7 +128,7 @@ public class MainMenu : MonoBehaviour
 			}
 			break;
 		case "Select_Level":
-			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || Input.GetKeyDown (KeyCode.Escape) && escapeFrame != (escapeFrame = Time.frameCount)) {
+			if (GUI.Button (new Rect (0.05f * Screen.width, 0.05f * Screen.height, 0.15f * Screen.width, 0.1f * Screen.height), string.Empty, back) || EscapePressed ()) {
 				cars [selectedCar].SetActive (true);
 				active_menu = "Select_Car";
 			}
