@@ -99,7 +99,7 @@ public class MainMenu : MonoBehaviour
 			}
 			if (GUI.Button (new Rect (0.05f * Screen.width, 0.425f * Screen.height, 0.15f * Screen.width, 0.15f * Screen.width), string.Empty, prev)) {
 				// Stops at the first car, so the index never goes below 0.
-				if (selectedCar != 0 && selectedCar > 0) {
+				if (selectedCar > 0) {
 					cars [selectedCar].SetActive (false);
 					selectedCar--;
 					cars [selectedCar].SetActive (true);
@@ -112,7 +112,7 @@ public class MainMenu : MonoBehaviour
 			
 			if (GUI.Button (new Rect (0.8f * Screen.width, 0.425f * Screen.height, 0.15f * Screen.width, 0.15f * Screen.width), string.Empty, next)) {
 				// Stops at the last car, so the index stays within the array.
-				if (selectedCar != cars.Length - 1 && selectedCar < cars.Length - 1) {
+				if (selectedCar < cars.Length - 1) {
 					cars [selectedCar].SetActive (false);
 					selectedCar++;
 					cars [selectedCar].SetActive (true);
